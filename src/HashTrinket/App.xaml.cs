@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace HashTrinket
+{
+    public partial class App : Application
+    {
+
+    }
+}
