@@ -60,8 +60,8 @@ namespace HashTrinket
             if (blnNewFile == true)
             {
                 textFile.Text = ofd.FileName;
+                textStatus.Text = "File selected.";
             }
-            textStatus.Text = "File selected.";
         }
 
         private void menuExit_Click(object sender, RoutedEventArgs e)
@@ -180,7 +180,18 @@ namespace HashTrinket
             progbarOne.IsIndeterminate = true;
             // The hash runs on a worker thread, so the window stays responsive while a large file
             // is read.
-            await CalcHashAsync(intAlg, strFile);
+            try
+            {
+                await CalcHashAsync(intAlg, strFile);
+            }
+            catch (Exception ex)
+            {
+                progbarOne.IsIndeterminate = false;
+                textStatus.Text = "Hash generation failed.";
+                boolBusy = false;
+                Show_Error_Box(ex.Message, "Error");
+                return;
+            }
 
             StringBuilder sb1 = new StringBuilder();
             StringBuilder sb2 = new StringBuilder();
