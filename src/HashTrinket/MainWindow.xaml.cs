@@ -193,8 +193,8 @@ namespace HashTrinket
                 return;
             }
 
-            StringBuilder sb1 = new StringBuilder();
-            StringBuilder sb2 = new StringBuilder();
+            StringBuilder sbHashResult = new StringBuilder();
+            StringBuilder sbSpacedResult = new StringBuilder();
             // Groups are half the digest width in bytes. MD5 (16 bytes) and SHA-1 (20 bytes) use 4
             // bytes per group, which is 8 hex characters, giving 4 and 5 groups. The SHA-2
             // variants use 8 bytes per group, which is 16 hex characters, giving 4, 6 and 8 groups
@@ -206,18 +206,18 @@ namespace HashTrinket
             {
                 // "X2" writes each byte as two uppercase hex digits. For example, 0x0A becomes
                 // "0A", so the digest string is always twice the byte count.
-                sb1.Append( bytesHash[cnt].ToString("X2") );
-                sb2.Append(bytesHash[cnt].ToString("X2") );
+                sbHashResult.Append( bytesHash[cnt].ToString("X2") );
+                sbSpacedResult.Append(bytesHash[cnt].ToString("X2") );
                 intCnt++;
                 if ( intCnt >= intHalf )
                 {
                     intCnt = 0;
-                    sb2.Append(' ');
+                    sbSpacedResult.Append(' ');
                 }
             }
 
-            strHashResult = sb1.ToString();
-            strSpacedResult = sb2.ToString();
+            strHashResult = sbHashResult.ToString();
+            strSpacedResult = sbSpacedResult.ToString();
             // Every digest length is an exact multiple of the group size, so a space follows the
             // last group as well. Trim removes it.
             strSpacedResult = strSpacedResult.Trim();

@@ -98,21 +98,21 @@ namespace RalteVik
             if (strPath == string.Empty) return string.Empty;
             string strResult = strPath;
 
-            char c1 = Path.DirectorySeparatorChar;
+            char charSeparator = Path.DirectorySeparatorChar;
 
-            if (strResult[strResult.Length - 1] == c1)
+            if (strResult[strResult.Length - 1] == charSeparator)
             {
                 strResult = strResult.Substring(0, strResult.Length - 1);
             }
 
             // The loop stops at the last separator. Counting it as one more character means the
             // separator is removed together with the final segment.
-            if (true == strResult.Contains(c1))
+            if (true == strResult.Contains(charSeparator))
             {
                 int chars = 0;
                 for (int cnt = strResult.Length - 1; cnt >= 0; cnt--)
                 {
-                    if (strResult[cnt] == c1) break;
+                    if (strResult[cnt] == charSeparator) break;
                     chars++;
                 }
                 chars++;
