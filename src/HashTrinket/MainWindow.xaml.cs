@@ -170,8 +170,7 @@ namespace HashTrinket
 
             if (File.Exists(strFile) == false)
             {
-                string strError2 = "The file at '" + strFile + "' was not found.";
-                Show_Error_Box(strError2, "Error");
+                Show_Error_Box("The file at '" + strFile + "' was not found.", "Error");
                 return;
             }
 

@@ -132,7 +132,6 @@ namespace RalteVik
         /// </summary>
         public static string TruncateString(string strFull, int intMaxLen)
         {
-            string end = "...";
             strFull = strFull.Trim();
             int intStop = strFull.IndexOfAny(new char[] { '\r', '\n' });
             string strResult = string.Empty;
@@ -147,7 +146,7 @@ namespace RalteVik
 
             if (strResult.Length > intMaxLen)
             {
-                strResult = strResult.Substring(0, intMaxLen) + end;
+                strResult = strResult.Substring(0, intMaxLen) + "...";
             }
 
             return strResult;
